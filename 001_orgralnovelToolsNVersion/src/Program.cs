@@ -93,8 +93,9 @@ namespace org.ralnovel.Tools.NVersion
          try
          {
             #region Set Console Window Size In Try-Catch Block
-            // Only IOException is swallowed, which is what the console throws when there is no
-            // window to resize. Any other exception, such as a size beyond the screen maximum,
+            // Only IOException and NotSupportedException are swallowed, which is what the console
+            // throws when there is no window to resize (IOException on Windows, NotSupportedException
+            // in Mono's terminal). Any other exception, such as a size beyond the screen maximum,
             // falls through to the outer handler.
             try
             {
@@ -102,6 +103,9 @@ namespace org.ralnovel.Tools.NVersion
                Console.WindowWidth = Properties.Settings.Default.WindowWidth;
             }
             catch( System.IO.IOException )
+            {
+            }
+            catch( NotSupportedException )
             {
             }
             #endregion
@@ -327,18 +331,18 @@ namespace org.ralnovel.Tools.NVersion
                _writeFile(assemblyInfoFilename, newAssemblyInfo);
 
                Console.ForegroundColor = ConsoleColor.Green;
-               Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} has been updated to {1}.", arguments.MetadataFileName, arguments.ConfigurationName);
+               Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} has been updated to {1}.", arguments.ProjectFileName, arguments.ConfigurationName);
             }
             else
             {
                Console.ForegroundColor = ConsoleColor.DarkGreen;
-               Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} unchanged from {1}.", arguments.MetadataFileName, arguments.ConfigurationName);
+               Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} unchanged from {1}.", arguments.ProjectFileName, arguments.ConfigurationName);
             }
          }
          else
          {
             Console.ForegroundColor = ConsoleColor.DarkGreen;
-            Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} has not been updated.  No command line parameter supplied for this value.", arguments.MetadataFileName);
+            Console.WriteLine("\"AssemblyConfiguration\" value in AssemblyInfo.cs file in {0} has not been updated.  No command line parameter supplied for this value.", arguments.ProjectFileName);
          }
          #endregion
 
