@@ -73,6 +73,7 @@ namespace org.ralnovel.Xml
 
 				foreach(XElement child in element.Elements())
 				{
+					_addListItemFromElement( target, listType, child );
 				}
 
 				if(target is ArrayList)
@@ -90,6 +91,23 @@ namespace org.ralnovel.Xml
 				foreach(PropertyInfo propertyInfo in propertyInfos)
 				{
 					Type propType = propertyInfo.PropertyType;
+
+					if(propertyInfo.CanWrite)
+					{
+						XElement child = element.Element( propertyInfo.Name );
+						object value = null;
+
+						if(_isSimpleType( propType ))
+						{
+							value = _valueFromElement( child, propType );
+						}
+						else if(_hasNullFlag( child ) == false)
+						{
+							value = _objectFromElement( child, propType );
+						}
+
+						propertyInfo.SetValue( target, value, null );
+					}
 				}
 			}
 
@@ -240,7 +258,7 @@ namespace org.ralnovel.Xml
 					}
 				}
 			}
-			else
+			else if(_hasNullFlag( element ) == false)
 			{
 				// Anything that is not a simple type is read recursively as a nested object or
 				// list.
@@ -424,6 +442,7 @@ namespace org.ralnovel.Xml
 
 				foreach(object item in (IEnumerable)target)
 				{
+					elementList.Add( _buildElementFromValue( ANONYMOUS_ELEMENT_NAME, listType, item ) );
 				}
 			}
 			else
@@ -433,6 +452,7 @@ namespace org.ralnovel.Xml
 
 				foreach(PropertyInfo propertyInfo in propertyInfos)
 				{
+					elementList.Add( _buildElementFromValue( propertyInfo.Name, propertyInfo.PropertyType, propertyInfo.GetValue( target, null ) ) );
 				}
 			}
 
@@ -544,6 +564,7 @@ namespace org.ralnovel.Xml
 			return( 
 				type.IsPrimitive ||
 				type == typeof( string ) ||
+				type == typeof( decimal ) ||
 				type == typeof( DateTime ) ||
 				type == typeof( Guid ) ||
 				( type.IsGenericType && type.IsValueType )
