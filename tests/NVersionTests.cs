@@ -14,6 +14,7 @@ namespace org.ralnovel.Tests
 	{
 		private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly string _metadataFileName;
+		private static int _exitCode;
 
 		public NVersionTests()
 		{
@@ -39,6 +40,8 @@ namespace org.ralnovel.Tests
 			finally
 			{
 				Console.SetOut(original);
+				_exitCode = Environment.ExitCode;
+				Environment.ExitCode = 0;
 			}
 			return output.ToString();
 		}
@@ -64,6 +67,7 @@ namespace org.ralnovel.Tests
 			string output = _run("/RunMode:GetVersion", "/MetadataFileName:" + _metadataFileName);
 
 			Assert.Contains("1.0.12.73 is current version in " + _metadataFileName + ".", output);
+			Assert.Equal(0, _exitCode);
 		}
 
 		[Fact]
@@ -140,6 +144,7 @@ namespace org.ralnovel.Tests
 			string output = _run("/RunMode:SetVersion", argument, "/MetadataFileName:" + _metadataFileName);
 
 			Assert.Contains("A fatal exception occured in NVersion.", output);
+			Assert.Equal(1, _exitCode);
 			Assert.Contains(reason, output);
 			Assert.Contains("Usage:", output);
 			Assert.Equal(metadata, File.ReadAllText(_metadataFileName));

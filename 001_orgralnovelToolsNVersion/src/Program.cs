@@ -174,6 +174,8 @@ namespace org.ralnovel.Tools.NVersion
          }
          catch (System.Exception ex)
          {
+            // A failed run exits with 1, so a calling build script sees the failure.
+            Environment.ExitCode = 1;
             Console.ForegroundColor = ConsoleColor.Red;
             Console.WriteLine("A fatal exception occured in NVersion.");
             Console.ForegroundColor = ConsoleColor.DarkYellow;
