@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -111,11 +112,11 @@ namespace org.ralnovel.Tests
 			return response;
 		}
 
-		private static ExceptionContext _throwIn(string contentType, TestResponse response)
+		private static ExceptionContext _throwIn(string contentType, TestResponse response, HandleServiceExceptionAttribute attribute = null)
 		{
 			ControllerContext context = new ControllerContext(new TestContext(new TestRequest(contentType, string.Empty), response), new RouteData(), new OrderController());
 			ExceptionContext exceptionContext = new ExceptionContext(context, new InvalidOperationException("Out of stock."));
-			new HandleServiceExceptionAttribute().OnException(exceptionContext);
+			(attribute ?? new HandleServiceExceptionAttribute()).OnException(exceptionContext);
 			if (exceptionContext.ExceptionHandled)
 			{
 				exceptionContext.Result.ExecuteResult(context);
@@ -169,6 +170,23 @@ namespace org.ralnovel.Tests
 			XElement fault = XDocument.Parse(sxon.Written.ToString()).Root;
 			Assert.Equal("System.InvalidOperationException", fault.Element("Type").Attribute("s").Value);
 			Assert.Equal("Out of stock.", fault.Element("Message").Attribute("s").Value);
+		}
+
+		[Fact]
+		public void ExceptionGetsStatusOfItsOwnAttributeOnAnyThread()
+		{
+			HandleServiceExceptionAttribute notFound = new HandleServiceExceptionAttribute(404, 0, "Not Found");
+			TestResponse custom = new TestResponse();
+			Thread thread = new Thread(() => _throwIn("application/json", custom, notFound));
+			thread.Start();
+			thread.Join();
+			TestResponse plain = new TestResponse();
+			_throwIn("application/json", plain);
+
+			Assert.Equal(404, custom.StatusCode);
+			Assert.Equal("Not Found", custom.StatusDescription);
+			Assert.Equal(400, plain.StatusCode);
+			Assert.Equal("Bad Request", plain.StatusDescription);
 		}
 
 		[Fact]

@@ -30,8 +30,10 @@ namespace org.ralnovel.Web.Mvc
 			// Grab the current Request.
 			System.Web.HttpRequestBase request = filterContext.RequestContext.HttpContext.Request;
 
-			// Get ViewResult from existing ActionResult.
-			ViewResult viewResult = (ViewResult)filterContext.Result;
+			// Get ViewResult from existing ActionResult; any other result is left as it is.
+			ViewResult viewResult = filterContext.Result as ViewResult;
+			if (viewResult == null)
+				return;
 
 			// Get the Model out of the View Result
 			object data = viewResult.ViewData.Model as object;

@@ -9,33 +9,31 @@ namespace org.ralnovel.Web.Mvc
 	{
 
 		/// <summary>
-		/// Each thread keeps its own state, and the constructor writes the defaults into the
-		/// current thread's copy when the attribute is built.
+		/// Each attribute keeps its own state, and the constructor writes the defaults into it.
 		/// </summary>
-		[ThreadStatic]
-		public static ServiceResponseState ResponseState = new ServiceResponseState { StatusCode = 400, StatusDescription="Bad Request"};
+		public ServiceResponseState ResponseState = new ServiceResponseState { StatusCode = 400, StatusDescription="Bad Request"};
 
 		public HandleServiceExceptionAttribute()
 		{
 		}
 
 		/// <summary>
-		/// The values apply to the thread that builds the attribute, not to a particular action.
+		/// The values apply to the faults that this attribute handles, on whichever thread.
 		/// </summary>
 		public HandleServiceExceptionAttribute(int defaultStatusCode, int defaultSubStatusCode, string defaultStatusDescription)
 		{
 			_ensureResponseState();
-			HandleServiceExceptionAttribute.ResponseState.StatusCode = defaultStatusCode;
-			HandleServiceExceptionAttribute.ResponseState.SubStatusCode = defaultSubStatusCode;
-			HandleServiceExceptionAttribute.ResponseState.StatusDescription = defaultStatusDescription;
+			this.ResponseState.StatusCode = defaultStatusCode;
+			this.ResponseState.SubStatusCode = defaultSubStatusCode;
+			this.ResponseState.StatusDescription = defaultStatusDescription;
 		}
 
-		// A thread-static initializer only runs on the first thread, so other threads start out with null
-		private static void _ensureResponseState()
+		// ResponseState is a public field, so a caller may have set it to null
+		private void _ensureResponseState()
 		{
-			if (HandleServiceExceptionAttribute.ResponseState == null)
+			if (this.ResponseState == null)
 			{
-				HandleServiceExceptionAttribute.ResponseState = new ServiceResponseState { StatusCode = 400, StatusDescription = "Bad Request" };
+				this.ResponseState = new ServiceResponseState { StatusCode = 400, StatusDescription = "Bad Request" };
 			}
 		}
 
@@ -72,7 +70,7 @@ namespace org.ralnovel.Web.Mvc
 			if (resultSet)
 			{
 				_ensureResponseState();
-				HandleServiceExceptionAttribute.ResponseState.ConfigureResponse(filterContext.HttpContext.Response);
+				this.ResponseState.ConfigureResponse(filterContext.HttpContext.Response);
 			}
 			
 			// Unrecognised content types leave the exception unhandled, so normal error handling
