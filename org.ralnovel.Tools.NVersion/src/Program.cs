@@ -44,12 +44,7 @@ namespace org.ralnovel.Tools.NVersion
          {
             get
             {
-               string major = Major.ToString();
-               string minor = Minor.ToString();
-               string patch = Patch.ToString();
-               string build = Build.ToString();
-
-               return string.Format("{0}.{1}.{2}.{3}", major, minor, patch, build);
+               return string.Format("{0}.{1}.{2}.{3}", Major, Minor, Patch, Build);
             }
          }
 
@@ -120,7 +115,7 @@ namespace org.ralnovel.Tools.NVersion
                {
                   // _parseArgs turns absent arguments into empty strings, so string.Empty rather
                   // than null is the test for a missing parameter.
-                  global::org.ralnovel.Common.Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
+                  Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
 
                   _getVersion(arguments);
 
@@ -128,9 +123,9 @@ namespace org.ralnovel.Tools.NVersion
                }
                case RunMode.SetVersion:
                {
-                  global::org.ralnovel.Common.Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
+                  Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
                   // NewVersion is the one argument left null when absent.
-                  global::org.ralnovel.Common.Condition.Assert(arguments.NewVersion != null, new ArgumentException("No NewVersion parameter supplied."));
+                  Condition.Assert(arguments.NewVersion != null, new ArgumentException("No NewVersion parameter supplied."));
 
                   _setVersion(arguments);
 
@@ -138,7 +133,7 @@ namespace org.ralnovel.Tools.NVersion
                }
                case RunMode.IncrementBuild:
                {
-                  global::org.ralnovel.Common.Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
+                  Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
 
                   _incrementBuild(arguments);
 
@@ -146,8 +141,8 @@ namespace org.ralnovel.Tools.NVersion
                }
                case RunMode.CopyToProject:
                {
-                  global::org.ralnovel.Common.Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
-                  global::org.ralnovel.Common.Condition.Assert(arguments.ProjectFileName != string.Empty, new ArgumentException("No ProjectFileName parameter supplied."));
+                  Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
+                  Condition.Assert(arguments.ProjectFileName != string.Empty, new ArgumentException("No ProjectFileName parameter supplied."));
 
                   _copyToProject(arguments);
 
@@ -155,9 +150,9 @@ namespace org.ralnovel.Tools.NVersion
                }
                case RunMode.BuildAbout:
                {
-                  global::org.ralnovel.Common.Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
-                  global::org.ralnovel.Common.Condition.Assert(arguments.ConfigurationName != string.Empty, new ArgumentException("No ConfigurationName parameter supplied."));
-                  global::org.ralnovel.Common.Condition.Assert(arguments.OutputFileName != string.Empty, new ArgumentException("No OutputFileName parameter supplied."));
+                  Condition.Assert(arguments.MetadataFileName != string.Empty, new ArgumentException("No MetadataFileName parameter supplied."));
+                  Condition.Assert(arguments.ConfigurationName != string.Empty, new ArgumentException("No ConfigurationName parameter supplied."));
+                  Condition.Assert(arguments.OutputFileName != string.Empty, new ArgumentException("No OutputFileName parameter supplied."));
 
                   _buildAbout(arguments);
 

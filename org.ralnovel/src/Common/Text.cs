@@ -21,9 +21,9 @@ namespace org.ralnovel.Common {
                 // One more copy than the integer quotient always reaches at least length
                 // characters. For example, Fill("ab", 5) builds "ababab" (3 copies) and cuts it to
                 // "ababa".
-                int MAX_CHARS = length / value.Length + 1;
-                StringBuilder sb = new StringBuilder(MAX_CHARS * value.Length);
-                for (int x = 1; x <= MAX_CHARS; x++) {
+                int copies = length / value.Length + 1;
+                StringBuilder sb = new StringBuilder(copies * value.Length);
+                for (int x = 1; x <= copies; x++) {
                     sb.Append(value);
                 }
                 return sb.ToString().Substring(0, length);

@@ -126,7 +126,7 @@ namespace org.ralnovel.Common
 			{
 				// Month must be 1 to 12 and the time parts must be in range, or the DateTime
 				// constructor throws.
-				System.DateTime firstDayOfMonthWhenChangeShouldOccure = new System.DateTime(target.Year, (int)changeDay.Month, 1, (int)changeDay.Hour, (int)changeDay.Minute, (int)changeDay.Second, (int)changeDay.Millisecond);
+				System.DateTime firstDayOfMonthWhenChangeShouldOccure = new System.DateTime(target.Year, changeDay.Month, 1, changeDay.Hour, changeDay.Minute, changeDay.Second, changeDay.Millisecond);
 				System.DateTime lastDayOfMonthWhenChangeShouldOccure = firstDayOfMonthWhenChangeShouldOccure.AddMonths(1).AddDays(-1);
 
 				if (firstDayOfMonthWhenChangeShouldOccure.DayOfWeek != DayOfWeek.Sunday)

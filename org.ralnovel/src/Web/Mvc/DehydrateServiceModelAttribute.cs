@@ -36,7 +36,7 @@ namespace org.ralnovel.Web.Mvc
 				return;
 
 			// Get the Model out of the View Result
-			object data = viewResult.ViewData.Model as object;
+			object data = viewResult.ViewData.Model;
 
 			string contentType = request.ContentType != null ? request.ContentType : string.Empty;
 
