@@ -50,7 +50,7 @@ namespace org.ralnovel.Web.Mvc
 				// Set Data property of new JsonResult to Model from ViewResult
 				((JsonResult)filterContext.Result).Data = data;
 			}
-			else if (contentType.StartsWith("expression/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon"))
+			else if (contentType.StartsWith("text/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon"))
 			{
 				filterContext.Result = new SxonResult();
 

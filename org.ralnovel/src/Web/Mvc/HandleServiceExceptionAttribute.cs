@@ -57,7 +57,7 @@ namespace org.ralnovel.Web.Mvc
 
 				resultSet = true;
 			}
-			else if ( contentType.StartsWith("expression/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon") )
+			else if ( contentType.StartsWith("text/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon") )
 			{
 				filterContext.Result = new SxonResult();
 

@@ -50,7 +50,7 @@ namespace org.ralnovel.Web.Mvc
 					// JSON that gives a dictionary.
 					model = jss.Deserialize(body, _requestObjectType);
 				}
-				else if (contentType.StartsWith("expression/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon"))
+				else if (contentType.StartsWith("text/xml") || contentType.StartsWith("application/xml") || contentType.StartsWith("application/sxon"))
 				{
 					var xs = new SxonSerializer();
 					model = xs.Deserialize(body, _requestObjectType);
